@@ -196,7 +196,7 @@ namespace phosTool
                             string index = ks[k].keyIndex_gsite;
                             if (fc.ContainsKey(index))
                             {
-                                tw.Write(index + "\t" + ks[k].substrate);
+                                tw.Write(index + "\t" + ks[k].kinase);
                                 for (int j = 0; j < fc[index].Count; j++)
                                 {
                                     tw.Write("\t" + fc[index][j].cutoffLabel);
