@@ -25,9 +25,10 @@ namespace phosTool {
             //fold change per site and case, values are log2
             double cutoff = Math.Log(data.fcCutoff, 2);
             Dictionary<String, List<ds_foldChange>> fc = new Dictionary<String, List<ds_foldChange>>();
+            List<String> caseIDs = samples.Keys.ToList();
             foreach (String key in sites.Keys) {
                 List<ds_foldChange> l = new List<ds_foldChange>();
-                foreach (String caseID in samples.Keys) {
+                foreach (String caseID in caseIDs) {
                     ds_foldChange f = new ds_foldChange();
                     f.tumor = samples[caseID].First(s => s.tissue == "Tumor").aliquoteID;
                     f.normal = samples[caseID].First(s => s.tissue == "Normal").aliquoteID;
@@ -58,8 +59,8 @@ namespace phosTool {
 
             Directory.CreateDirectory(data.outputFolderPath);
             fn_writeFiles wr = new fn_writeFiles();
-            wr.write_foldchangeFile(Path.Combine(data.outputFolderPath, "site_foldchange.tsv"), fc, samples.Keys.ToList());
-            wr.write_foldchangeFile2(Path.Combine(data.outputFolderPath, "kinase_site_labels.tsv"), fc, "site", samples.Keys.ToList(), ks);
+            wr.write_foldchangeFile(Path.Combine(data.outputFolderPath, "site_foldchange.tsv"), fc, caseIDs);
+            wr.write_foldchangeFile2(Path.Combine(data.outputFolderPath, "kinase_site_labels.tsv"), fc, "site", caseIDs, ks);
         }
     }
 }
