@@ -28,14 +28,14 @@ namespace phosTool {
                 header.Add(headerV[i]);
             }
 
-            // The valid fraction is based on the header count, not the row length. Empty cells are
-            // removed by the split, so a short row is never penalized for them.
+            // The valid fraction is based on the header count, not the row length. Quotes are
+            // dropped and an empty cell is read as NA, so values stay under their header sample.
             int colCt = header.Count;
             while (!strRd.EndOfStream) {
                 line = strRd.ReadLine();
-                String[] content = line.Split(new String[] { "\t", "\n\n", "\r\n", "\n", "\"", "," }, StringSplitOptions.RemoveEmptyEntries);
+                String[] content = line.Replace("\"", "").Split(new String[] { "\t", "\n\n", "\r\n", "\n", "," }, StringSplitOptions.None).Select(c => c == "" ? "NA" : c).ToArray();
 
-                if (content.Length > 0) {
+                if (line.Trim() != "") {
 
                     ds_pepInfo p = new ds_pepInfo();
                     if (expType == "site") {//site phos
@@ -53,14 +53,14 @@ namespace phosTool {
 
                             if (name[name.Length - 2] != "0") { //has phosphosites
                                 // get the start position on protein
-                                String seq = p.seq.ToUpper();
+                                String seq = p.seq;
                                 for (int i = 0; i < seq.Length; i++) {
-                                    // The start position comes from the first S, T or Y in the
-                                    // sequence, taking the position given in the name as that
-                                    // residue. For example, name position 120 with the first T at
-                                    // index 3 gives startP 117.
+                                    // The start position comes from the first lowercase s, t or y
+                                    // in the sequence, taking the position given in the name as
+                                    // that phosphosite. For example, name position 120 with the
+                                    // first t at index 3 gives startP 117.
                                     if (p.startP == 0) {
-                                        if (seq[i].ToString() == "Y" || seq[i].ToString() == "S" || seq[i].ToString() == "T") {
+                                        if (seq[i].ToString() == "y" || seq[i].ToString() == "s" || seq[i].ToString() == "t") {
                                             p.startP = int.Parse(name[1]) - i;
                                             break;
                                         }
@@ -359,11 +359,11 @@ namespace phosTool {
 
                 while (!strRd.EndOfStream) {
                     line = strRd.ReadLine();
-                    String[] content = line.Split(new String[] { "\t", "\n\n", "\n", "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                    String[] content = line.Split(new String[] { "\t", "\n\n", "\n", "\r\n" }, StringSplitOptions.None);
 
                     // Only human kinase with human substrate rows are kept. Column 3 holds the
                     // kinase organism and column 8 the substrate organism.
-                    if (content.Length > 0 && content[3] == "human" && content[8] == "human") {
+                    if (line.Trim() != "" && content[3] == "human" && content[8] == "human") {
                         String index = content[0];
                         ds_phosSitePlus ps = new ds_phosSitePlus();
                         ps.kgene = content[0];

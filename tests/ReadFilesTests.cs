@@ -16,8 +16,8 @@ namespace phosTool.Tests {
         [Fact]
         public void expressionMatrix_peptideSites() {
             String path = fn_tmp("Name\tT1\tN1\tT2\tN2",
-                "EGFR_1062_x_y_Y1068_AGSVQNPVyHNQPLNPAPSR\t2.5\t1.0\tNA\t0.5",
-                "AKT1_473_x_y_S473T475_RPHFsYtA\t1\t2\t3\t4",
+                "EGFR_1068_x_y_Y1068_AGSVQNPVyHNQPLNPAPSR\t2.5\t1.0\tNA\t0.5",
+                "AKT1_473_x_y_S473T475_RPHFsYtA\t1\t\t3\t4",
                 "MTOR_100_x_y_S102_AAsK\tNA\t0\t1\t2",
                 "EGFR_1000_x_y_0_AGSVK\t1\t2\t3\t4");
             List<String> header;
@@ -31,6 +31,8 @@ namespace phosTool.Tests {
             Assert.Equal(new Dictionary<int, String> { { 8, "Y1068" } }, p.sites);
             Assert.Equal(new List<double> { 2.5, 1.0, 999999, 0.5 }, p.quant_inv.Values.ToList());
             Assert.Equal(new Dictionary<int, String> { { 4, "S473" }, { 6, "T475" } }, res["AKT1_469_RPHFsYtA_476_y_S473T475_S473;T475"].sites);
+            // an empty cell stays under its own sample
+            Assert.Equal(new List<double> { 1, 999999, 3, 4 }, res["AKT1_469_RPHFsYtA_476_y_S473T475_S473;T475"].quant_inv.Values.ToList());
         }
 
         [Fact]
@@ -76,7 +78,7 @@ namespace phosTool.Tests {
                 "MTOR\tmTOR\tP42345\thuman\tAKT1\t207\tP31749\tAKT1\thuman\tS473",
                 "Mtor\tmTOR\tQ9JLN9\tmouse\tAkt1\t11651\tP31750\tAkt1\tmouse\tS473",
                 "SRC\tSrc\tP12931\thuman\tEGFR\t1956\tP00533\tEGFR\thuman\tK100-ub",
-                "MTOR\tmTOR\tP42345\thuman\tRPS6KB1\t6198\tP23443\tRPS6KB1\thuman\tT389");
+                "MTOR\tmTOR\tP42345\thuman\tRPS6KB1\t\tP23443\tRPS6KB1\thuman\tT389");
             Dictionary<String, List<ds_phosSitePlus>> res = new fn_readFiles().read_PhosphoSitePlus_infoFile(path);
 
             Assert.Equal(new List<String> { "MTOR" }, res.Keys.ToList());
