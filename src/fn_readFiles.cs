@@ -128,7 +128,7 @@ namespace phosTool {
                                 }
 
                                 //readed already, FILTER
-                                double percent = (double)(colCt - x) / ((double)colCt);
+                                double percent = (double)(colCt - x) / colCt;
                                 if (percent >= samplePercent) {//valid fraction >= samplePercent
                                     // The key includes positions, the sequence and name parts 3
                                     // and 4, so the same peptide carried with different site sets
@@ -186,7 +186,7 @@ namespace phosTool {
                             }
 
                             //readed already, FILTER
-                            double percent = (double)(colCt - x) / ((double)colCt);
+                            double percent = (double)(colCt - x) / colCt;
                             if (percent >= samplePercent) {//valid fraction >= samplePercent
                                 // The key is gene, the third name part and the site list.
                                 String index = p.gene + "_" + name[2] + "_" + geneGp;
@@ -221,7 +221,7 @@ namespace phosTool {
                         }
 
                         //readed already, FILTER
-                        double percent = (double)(colCt - x) / ((double)colCt);
+                        double percent = (double)(colCt - x) / colCt;
                         if (percent >= samplePercent) {//valid fraction >= samplePercent
                             String index = p.gene;
                             if (!result.ContainsKey(index)) {
@@ -252,7 +252,7 @@ namespace phosTool {
                         }
 
                         //readed already, FILTER
-                        double percent = (double)(colCt - x) / ((double)colCt);
+                        double percent = (double)(colCt - x) / colCt;
                         if (percent >= samplePercent) {//valid fraction >= samplePercent
                             String index = p.gene;
                             if (!result.ContainsKey(index)) {
