@@ -303,10 +303,7 @@ namespace phosTool {
                         dt_samples.Add(s.caseID, caseList);
                     }
                     else {
-                        List<ds_sampleInfo> caseList = new List<ds_sampleInfo>();
-                        caseList = dt_samples[s.caseID];
-                        caseList.Add(s);
-                        dt_samples[s.caseID] = caseList;
+                        dt_samples[s.caseID].Add(s);
                     }
 
                 }
@@ -384,10 +381,7 @@ namespace phosTool {
                                 dt_phosSitePlus.Add(index, l);
                             }
                             else {
-                                List<ds_phosSitePlus> l = new List<ds_phosSitePlus>();
-                                l = dt_phosSitePlus[index];
-                                l.Add(ps);
-                                dt_phosSitePlus[index] = l;
+                                dt_phosSitePlus[index].Add(ps);
                             }
 
                         }
@@ -437,10 +431,7 @@ namespace phosTool {
                             dt_targetKsInfo.Add(index, l);
                         }
                         else {
-                            List<ds_phosSitePlus> l = new List<ds_phosSitePlus>();
-                            l = dt_targetKsInfo[index];
-                            l.Add(ps);
-                            dt_targetKsInfo[index] = l;
+                            dt_targetKsInfo[index].Add(ps);
                         }
 
                     }
