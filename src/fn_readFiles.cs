@@ -53,14 +53,13 @@ namespace phosTool {
 
                             if (name[name.Length - 2] != "0") { //has phosphosites
                                 // get the start position on protein
-                                String seq = p.seq;
-                                for (int i = 0; i < seq.Length; i++) {
+                                for (int i = 0; i < p.seq.Length; i++) {
                                     // The start position comes from the first lowercase s, t or y
                                     // in the sequence, taking the position given in the name as
                                     // that phosphosite. For example, name position 120 with the
                                     // first t at index 3 gives startP 117.
                                     if (p.startP == 0) {
-                                        if (seq[i].ToString() == "y" || seq[i].ToString() == "s" || seq[i].ToString() == "t") {
+                                        if (p.seq[i].ToString() == "y" || p.seq[i].ToString() == "s" || p.seq[i].ToString() == "t") {
                                             p.startP = int.Parse(name[1]) - i;
                                             break;
                                         }
