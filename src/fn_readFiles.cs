@@ -372,8 +372,8 @@ namespace phosTool {
 
                         //reading site data with S, T or Y
                         if ((content[9].Contains("T") || content[9].Contains("S") || content[9].Contains("Y"))) {
-                            String[] temp2 = content[9].Split(new String[] { "S", "T", "Y" }, StringSplitOptions.RemoveEmptyEntries);
-                            ps.sSiteNum = int.Parse(temp2[0]);
+                            String[] siteNums = content[9].Split(new String[] { "S", "T", "Y" }, StringSplitOptions.RemoveEmptyEntries);
+                            ps.sSiteNum = int.Parse(siteNums[0]);
                             if (!dt_phosSitePlus.ContainsKey(index)) {
                                 List<ds_phosSitePlus> l = new List<ds_phosSitePlus>();
                                 l.Add(ps);
@@ -422,8 +422,8 @@ namespace phosTool {
 
                     //reading site data starting with S, T or Y
                     if ((content[2].StartsWith("S") || content[2].StartsWith("T") || content[2].StartsWith("Y"))) {
-                        String[] temp2 = content[2].Split(new String[] { "S", "T", "Y" }, StringSplitOptions.RemoveEmptyEntries);
-                        ps.sSiteNum = int.Parse(temp2[0]);
+                        String[] siteNums = content[2].Split(new String[] { "S", "T", "Y" }, StringSplitOptions.RemoveEmptyEntries);
+                        ps.sSiteNum = int.Parse(siteNums[0]);
                         if (!dt_targetKsInfo.ContainsKey(index)) {
                             List<ds_phosSitePlus> l = new List<ds_phosSitePlus>();
                             l.Add(ps);
