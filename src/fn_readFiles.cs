@@ -140,7 +140,7 @@ namespace phosTool {
 
                             }
                         }
-                        else { // global protein quant file
+                        else { // gene-level site row
                             p.gene = name[0];
                             //geneGp
                             String geneGp = "";
@@ -194,7 +194,7 @@ namespace phosTool {
                                 }
                             }
 
-                        }//if global protein quant file
+                        }//if gene-level site row
 
                     }//if site phos
                     else if (expType == "global") {
